@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 public class Cannon : MonoBehaviour
 {
-    public enum gameState { PRESTART = 0, START, INGAME, END };
+    public enum gameState { PRESTART = 0, MENU = PRESTART, START, INGAME, END };
 
     public GameObject bullet, cannon;
     public GameObject pauseButton, leaderboardButton, mainMenu, pauseMenu;
