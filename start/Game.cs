@@ -203,7 +203,8 @@ public class Game
     {
         if (button == null || !button.activeInHierarchy)
             return "that button is not on the screen now\n";
-        onHit();
+        try { onHit(); }
+        catch (Exception e) { return e.GetType().Name + ": " + e.Message + "\n"; } // printed, as the engine does
         return "";
     }
 
