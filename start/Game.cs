@@ -208,7 +208,7 @@ public class Game
         return "";
     }
 
-    public string Status()
+    string Status()
     {
         var line = $"state {cannon.state} | page {menu.menuMode} | score '{score.text}' | best '{best.text}' | countdown '{countdown.text}'";
         if (mode.gameObject.activeInHierarchy)
@@ -233,8 +233,7 @@ public class Game
         var game = new Game();
         UnityEngine.Random.InitState(Environment.TickCount);
         Console.WriteLine(Help);
-        Engine.Frame();
-        Console.WriteLine(game.Status());
+        Console.WriteLine(game.Run("wait 0"));
         string line;
         while ((line = Console.ReadLine()) != null)
             Console.WriteLine(game.Run(line));
