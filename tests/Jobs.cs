@@ -135,13 +135,15 @@ public class Jobs : Play
     public void AfterGameOver_RetryPlaysTheSameModesAndEscapeSlidesBackUp()
     {
         StartRound("airstrike");
-        RunUntil("game over");
+        for (int frame = 0; frame < 2000 && !Run("wait 0").Contains("game over"); frame++) { }
+        Assert.Contains("game over", Run("back", "wait 1")); // Escape while the screens still slide down is let go
+        Assert.Equal(1333.3f, game.menu.menuObject.transform.localPosition.y, 1);
         Assert.Contains("state START", Run("retry"));
         Assert.Equal(new[] { "airstrike" }, game.spawn.gameModes);
         Assert.False(game.menu.gameOverScreen.activeSelf);
         RunUntil("game over");
-        Run("back", "wait 1");
-        Assert.Equal(0, game.menu.menuObject.transform.localPosition.y, 1);
+        Run("back", "back", "wait 1");
+        Assert.Equal(("airstrike", 0f), (game.menu.menuMode, game.menu.menuObject.transform.localPosition.y));
         Assert.DoesNotContain("game over", Run("wait 0"));
     }
 
@@ -152,12 +154,14 @@ public class Jobs : Play
         var powerup = PowerupOf("slowMotion");
         Shoot(powerup, () => game.cannon.slowMotion);
         Assert.Contains("on: slow motion", Run("wait 3"));
+        game.cannon.fastBullets = true; // as a fast bullets powerup shot now does
         var balls = Balls.Count;
         Assert.All(Balls, b => Assert.Equal(3, b.GetComponent<Rigidbody2D>().drag));
         Run("wait 4");
         Assert.True(Balls.Count <= balls);
         Run("wait 2");
         Assert.False(game.cannon.slowMotion);
+        Assert.True(game.cannon.fastBullets);
         Assert.All(Balls, b => Assert.Equal(0, b.GetComponent<Rigidbody2D>().drag));
     }
 

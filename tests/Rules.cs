@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -72,10 +73,25 @@ public class Rules : Play
         Shoot(powerup, () => game.cannon.extraCannon);
         var extra = GameObject.FindGameObjectWithTag("Extra2").GetComponent<extraCannon>();
         Assert.Equal((2.53f, true), (extra.transform.localPosition.x, extra.active));
+        extra.rotating = true;
+        extra.rotationOffset = 90;
         Run("wait 2");
         Assert.NotEmpty(GameObject.FindGameObjectsWithTag("Bullet"));
+        Vector3 at = extra.transform.position, spot = extra.spawnPos.transform.position;
+        var closest = Balls.Where(b => b.transform.position.y - at.y > 1.31f).OrderBy(b => (b.transform.position - at).sqrMagnitude).First().transform.position;
+        Assert.InRange(Mathf.Atan2(spot.y - at.y, spot.x - at.x) - Mathf.Atan2(closest.y - at.y, closest.x - at.x), -0.1f, 0.1f);
         Run("wait 6");
         Assert.Equal((4f, false), (extra.transform.localPosition.x, extra.active));
+
+        // the round ends while the cannons are out: with no ball left they hold fire
+        Launch();
+        StartRound("chaos");
+        Run("wait 3");
+        powerup = PowerupOf("extraCannon");
+        Shoot(powerup, () => game.cannon.extraCannon);
+        Run("pause", "quit", "wait 2");
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Bullet"));
+        Assert.DoesNotContain("Exception", said.ToString());
     }
 
     [Fact]

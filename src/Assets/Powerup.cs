@@ -76,19 +76,19 @@ public class Powerup : MonoBehaviour
 
 	IEnumerator powerupOff(){
 		yield return new WaitForSeconds (8);
-		if (bigBullets == true){
+		if (type == "bigBullets" && bigBullets == true){
 			powerUps.bigBullets = false;
 		}
 		
-		if (fastBullets == true){
+		if (type == "fastBullets" && fastBullets == true){
 			powerUps.fastBullets = false;
 		}
 		
-		if (slowMotion == true){
+		if (type == "slowMotion" && slowMotion == true){
 			powerUps.slowMotion = false;
 		}
 
-		if (extraCannon == true){
+		if (type == "extraCannon" && extraCannon == true){
 			powerUps.extraCannon = false;
 			extra1.MoveOff();
 			extra2.MoveOff();

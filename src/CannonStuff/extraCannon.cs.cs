@@ -22,12 +22,12 @@ public class extraCannon : MonoBehaviour {
     }
 	void Update () {
 
-        if (active == true && pause == true && pauseMenu.activeSelf == false) {
+        if (active == true && pause == true && pauseMenu.activeSelf == false && FindClosestBall() != null) {
             Fire();
         }
 
-        if (rotating == true) {
-            Vector3 direction = spawnPos.transform.localPosition - Camera.main.ScreenToWorldPoint(FindClosestBall().transform.localPosition);
+        if (rotating == true && FindClosestBall() != null) {
+            Vector3 direction = spawnPos.transform.position - FindClosestBall().transform.position;
             direction.Normalize();
             float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
 

@@ -29,11 +29,11 @@ public class MenuNavigation : MonoBehaviour {
 
     void Update () {
 
-        if (Input.GetKeyDown(KeyCode.Escape) && menuMode != "mixed" && !onGameOver && !moveRight && !moveLeft) {
+        if (Input.GetKeyDown(KeyCode.Escape) && menuMode != "mixed" && !onGameOver && !moveRight && !moveLeft && !moveUp && !moveDown) {
             slideLeft();
         }
 
-        if (Input.GetKeyDown(KeyCode.Escape) && onGameOver) {
+        if (Input.GetKeyDown(KeyCode.Escape) && onGameOver && !moveDown) {
             slideUp();
         }
 
