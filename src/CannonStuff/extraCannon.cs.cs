@@ -22,12 +22,13 @@ public class extraCannon : MonoBehaviour {
     }
 	void Update () {
 
-        if (active == true && pause == true && pauseMenu.activeSelf == false && FindClosestBall() != null) {
+        GameObject closest = FindClosestBall();
+        if (active == true && pause == true && pauseMenu.activeSelf == false && closest != null) {
             Fire();
         }
 
-        if (rotating == true && FindClosestBall() != null) {
-            Vector3 direction = spawnPos.transform.position - FindClosestBall().transform.position;
+        if (rotating == true && closest != null) {
+            Vector3 direction = spawnPos.transform.position - closest.transform.position;
             direction.Normalize();
             float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
 
