@@ -7,7 +7,7 @@ public class extraCannon : MonoBehaviour {
     float timeToFire = 0.18f;
     float fireSpeed = 300f;
     float bulletSize = 1f;
-    bool pause = true;
+    bool canFire = true;
 
     public bool active;
     public GameObject spawnPos;
@@ -23,7 +23,7 @@ public class extraCannon : MonoBehaviour {
 	void Update () {
 
         GameObject closest = FindClosestBall();
-        if (active == true && pause == true && pauseMenu.activeSelf == false && closest != null) {
+        if (active == true && canFire == true && pauseMenu.activeSelf == false && closest != null) {
             Fire();
         }
 
@@ -62,9 +62,9 @@ public class extraCannon : MonoBehaviour {
         return closest;
     }
     IEnumerator DestroyBullet(GameObject bullet) {
-        pause = false;
+        canFire = false;
         yield return new WaitForSeconds(timeToFire);
-        pause = true;
+        canFire = true;
         yield return new WaitForSeconds(1.5f);
         Destroy(bullet);
 
