@@ -23,19 +23,19 @@ public class RetryButton : MonoBehaviour {
 
     public void onHit() {
 
-        if (getState() == "mixed") {
+        if (getMenuMode() == "mixed") {
             chaos = true;
             airstrike = true;
             shape = true;
-        } else if (getState() == "chaos") {
+        } else if (getMenuMode() == "chaos") {
             chaos = true;
             airstrike = false;
             shape = false;
-        } else if (getState() == "airstrike") {
+        } else if (getMenuMode() == "airstrike") {
             chaos = false;
             airstrike = true;
             shape = false;
-        } else if (getState() == "shape") {
+        } else if (getMenuMode() == "shape") {
             chaos = false;
             airstrike = false;
             shape = true;
@@ -49,7 +49,7 @@ public class RetryButton : MonoBehaviour {
 
     }
 
-    string getState() {
+    string getMenuMode() {
         return menuScript.menuMode;
     }
 }
