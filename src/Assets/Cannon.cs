@@ -110,12 +110,12 @@ public class Cannon : MonoBehaviour
     public void Play(bool chaosMode, bool airstrikeMode, bool shapeMode)
     {
         //create a clone list and just use that list
-        List<string> toCompare = new List<string>();
+        List<string> toRemove = new List<string>();
         foreach (string item in ballSpawnScript.gameModes)
-            toCompare.Add(item);
+            toRemove.Add(item);
 
         //after copy the list, destroy the "game modes list"
-        foreach (string item in toCompare)
+        foreach (string item in toRemove)
             ballSpawnScript.gameModes.Remove(item);
 
         //get the enabled game modes
