@@ -42,7 +42,7 @@ public class BallCollision : MonoBehaviour
             hitDamage = (int)other.transform.localScale.x;
             currentHealth = currentHealth - hitDamage;
 
-            float value = ((float)currentHealth / (float)maxHealth) * 255;
+            float value = ((float)currentHealth / maxHealth) * 255;
 
             byte colour = (byte)value;
 

@@ -68,7 +68,7 @@ public class Cannon : MonoBehaviour
             }
             //bullet spawning
             Vector3 pos = GameObject.Find("FireSpot").transform.position;
-            GameObject clone = (GameObject)Instantiate(bullet, pos, cannon.transform.rotation);
+            GameObject clone = Instantiate(bullet, pos, cannon.transform.rotation);
             clone.transform.localScale = new Vector3(bulletSize, bulletSize);
 
             fireDirection = -(cannon.transform.position - pos);
