@@ -153,13 +153,11 @@ public class BallSpawn : MonoBehaviour
     // Spawn normal falling objects
     private void SpawnBall(string mode)
     {
-        string newMode = mode;
-
         // change mode if stage is different from previous and 
-        if (newMode != prevMode)
+        if (mode != prevMode)
         {
-            StartCoroutine(alert(newMode, 5));
-            prevMode = newMode;
+            StartCoroutine(alert(mode, 5));
+            prevMode = mode;
         }
 
         // Chaos mode spawn effect
