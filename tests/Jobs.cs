@@ -4,7 +4,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
-// One test for each job of ../shared/JOBS.md, in its order.
+// One test for each of the game's jobs, from launch to the colours.
 public class Jobs : Play
 {
     [Fact]
